@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no behaviour beyond CoreButton.
+/// </summary>
+public class PlayButton : CoreButton
+{
+
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class oko : MonoBehaviour
+{
+    [SerializeField]
+    public viecko Viecko;
+    
+    [SerializeField]
+    public zrenicka Zrenicka;
+
+    /// <summary>
+    /// Does nothing; gaze is handled by the pupil itself.
+    /// </summary>
+    public void LookAt(Vector3 point)
+    {
+        
+    }
+
+    private void Start()
+    {
+        // Each blink comes a random 5 to 15 seconds after the previous one.
+        timer = Random.Range(5f, 15f);
+    }
+
+    float timer;
+
+    private void Update()
+    {
+        timer -= Time.deltaTime;
+
+        if (timer <= 0f)
+        {
+            Viecko.Zmurk();
+
+            timer = Random.Range(5f, 15f);
+        }
+    }
+}
