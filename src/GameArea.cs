@@ -259,6 +259,8 @@ public class GameArea : MonoBehaviour {
 		}
 		currentPath = null;
 		Recalculate ();
+		if (isCompleted && OnCompleted != null)
+			OnCompleted (this);
 	}
 
 	void Recalculate(){

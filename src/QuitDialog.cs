@@ -32,7 +32,7 @@ public class QuitDialog : CoreDialog
         base.OnShown();
         // The dialog may already be closing when OnShown runs; in that case the buttons stay
         // hidden.
-        if (ResultState == State.Active)
+        if (ResultState == Result.None)
         {
             buttonYes.Show(4.0f);
             buttonNo.Show(4.0f);

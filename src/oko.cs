@@ -9,11 +9,11 @@ public class oko : MonoBehaviour
     public zrenicka Zrenicka;
 
     /// <summary>
-    /// Does nothing; gaze is handled by the pupil itself.
+    /// Hands the point to the pupil, which turns toward it.
     /// </summary>
     public void LookAt(Vector3 point)
     {
-        
+        Zrenicka.LookAt(point);
     }
 
     private void Start()

@@ -10,6 +10,9 @@ public class viecko : MonoBehaviour {
 
     public void SetType(float type)
     {
+        this.type = type;
+        canZmurk = false;
+        StartCoroutine(MaskAnim(type));
     }
 
     /// <summary>
