@@ -54,11 +54,6 @@ namespace UnityEngine
 			float cos = Mathf.Clamp((from.x * to.x + from.y * to.y + from.z * to.z) / lengths, -1f, 1f);
 			return (float)(Math.Acos(cos) * 180.0 / Math.PI);
 		}
-
-		public override string ToString()
-		{
-			return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z);
-		}
 	}
 
 	public struct Quaternion

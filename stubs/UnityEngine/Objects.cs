@@ -43,10 +43,6 @@ namespace UnityEngine
 			EngineLoop.objects.Add(this);
 		}
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public Transform transform { get; private set; }
 
 		public bool activeSelf { get { return active; } }
