@@ -57,7 +57,7 @@ public abstract class HostTest : IDisposable
 
 	protected static string Text(string name, Component under = null)
 	{
-		return (under == null ? Find(name) : under.GetComponentsInChildren<TMPro.TextMeshPro>().First(t => t.name == name).gameObject).GetComponent<TMPro.TextMeshPro>().text;
+		return (under == null ? Find(name).GetComponent<TMPro.TextMeshPro>() : under.GetComponentsInChildren<TMPro.TextMeshPro>().First(t => t.name == name)).text;
 	}
 
 	protected static AudioSource Music
