@@ -90,6 +90,8 @@ public class MenuTests : HostTest
 		Play("key escape", "wait 0.5");
 		Assert.Same(host.Quit, CoreDialog.ActiveDialog);
 		Assert.True(Find("Yes").activeSelf && Find("No").activeSelf);
+		Assert.Equal("nothing of that name can be tapped: Play\n", Play("tap Play", "wait 1"));
+		Assert.True(host.MainMenu == CoreScreen.ActiveScreen && host.Quit == CoreDialog.ActiveDialog);
 		Play("key escape", "wait 0.5");
 		Assert.Null(CoreDialog.ActiveDialog);
 		Assert.False(host.Quit.gameObject.activeSelf);
