@@ -46,7 +46,7 @@ public static class CoreAudio {
 
 		// Coroutines for music fades run on this component, so they outlive scene loads along with
 		// the object.
-		_coroutineObject = audioObject.AddComponent<MonoBehaviour>();
+		_coroutineObject = audioObject.AddComponent<CoreAudioObject>();
 
 		Object.DontDestroyOnLoad(audioObject);
 	}

@@ -104,6 +104,12 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
+			if (type == typeof(MonoBehaviour))
+			{
+				// As in the engine: the base behaviour class is no component of its own.
+				Debug.LogError("AddComponent with MonoBehaviour is not allowed");
+				return null;
+			}
 			foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
 				if (GetComponent(require.type) == null)
