@@ -110,8 +110,8 @@ public class CoreDialog : MonoBehaviour {
 	// Следующий за активным диалог если есть
 	private CoreDialog NextDialog = null;
 	/// <summary>
-	/// PrevDialog is the dialog to reopen when this one closes, giving a one-level stack of
-	/// dialogs.
+	/// PrevDialog is the dialog to reopen when this one closes, so replaced dialogs come back in
+	/// turn.
 	/// </summary>
 	private CoreDialog PrevDialog = null; // сокрытие текущего могла повлечь открытие предыдущего (NextDialog у PrevDialog)
 	
@@ -277,9 +277,9 @@ public class CoreDialog : MonoBehaviour {
 		CurrentState = State.Off;
 			
 		// Если есть предыдущий диалог, активируем его
-		if (PrevDialog != null) {
+		if (PrevDialog != null && NextDialog == null) {
 				
-			// Reopening the previous dialog takes priority over any pending next dialog.
+			// The previous dialog is reopened only when no next dialog is waiting to replace this one.
 			PrevDialog.Show();
 
 			// PrevDialog добавляет свою ссылку на текущий, после этого его надо обнулить
@@ -291,8 +291,7 @@ public class CoreDialog : MonoBehaviour {
 			// Если следующий диалог это диалог выше, запоминаем ссылку на текущий
 			// Для возращения обратно
 			if (NextDialog.PrevDialog == null) {
-				// Only the first dialog in the chain is recorded, so the return path never goes
-				// deeper than one level.
+				// A next dialog that already has a dialog to return to keeps it.
 				NextDialog.PrevDialog = this;
 			} else {
 				// иначе зачищаем информацию о предыдых

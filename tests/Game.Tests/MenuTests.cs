@@ -193,6 +193,13 @@ public class MenuTests : HostTest
 		Play("wait 0.2");
 		Assert.True(Find("Continue").activeSelf);
 		Assert.Equal(0.85f, dimm.GetComponent<tk2dSprite>().color.a, 3);
+		CoreDialog third = GameHost.Dialog<CoreDialog>("Third", host.MainMenu.gameObject, dimm, "dialog.final");
+		third.Show();
+		Play("wait 0.8");
+		Assert.Same(third, CoreDialog.ActiveDialog);
+		third.Close();
+		Play("wait 0.8");
+		Assert.Same(completed, CoreDialog.ActiveDialog);
 
 		Play("tap Continue", "wait 0.8");
 		Assert.Same(host.Quit, CoreDialog.ActiveDialog);
