@@ -29,7 +29,8 @@ public class zrenicka : MonoBehaviour {
                 finalPos = new Vector3(0f, 3f, startPos.z);
                 break;
             case Type.close:
-                finalPos = new Vector3(0f, 3f, startPos.z);
+                // As far below the pupil's centre (y 2, as in LookAt) as open is above it.
+                finalPos = new Vector3(0f, 1f, startPos.z);
                 break;
         }
 

@@ -49,6 +49,9 @@ public class PartsTests : HostTest
 		pupil.setType(zrenicka.Type.open);
 		host.Wait(0.2f);
 		Assert.Equal(new Vector3(0f, 3f, -1f), pupil.transform.localPosition);
+		pupil.setType(zrenicka.Type.close);
+		host.Wait(0.2f);
+		Assert.Equal(new Vector3(0f, 1f, -1f), pupil.transform.localPosition);
 		eye.LookAt(new Vector3(100f, 2f, 0f));
 		Assert.Equal(new Vector3(11f, 2f, -1f), pupil.transform.localPosition);
 
