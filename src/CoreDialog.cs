@@ -194,7 +194,7 @@ public class CoreDialog : MonoBehaviour {
 			
 			yield return null;
 			// t grows by 4 per second, so the slide-in takes a quarter second.
-			t += 4f * Time.deltaTime;
+			t += SHOWSPEED * Time.deltaTime;
 		}
 		
 		// Доходит до финальной позиции
