@@ -46,7 +46,7 @@ public class GameArea : MonoBehaviour {
 		for (int i=0; i<levelResource.Size; i++) {
 			cellPos.x = transform.position.x + levelResource.Size * cellSize / 2 - cellSize / 2;
 			for (int j=0; j<levelResource.Size; j++) {
-				var cell = Instantiate(cellPrefab, cellPos, Quaternion.identity) as GameCell;
+				var cell = Instantiate(cellPrefab, cellPos, Quaternion.identity);
 				// Cells are stored row-major, so index i*Size+j matches CellsData and the index
 				// arithmetic in GetSide.
 				cell.name = "cell" + (i*levelResource.Size + j);
