@@ -38,7 +38,7 @@ public class SplashScreen : CoreScreen {
 		LanguageManager.SetDontDestroyOnLoad();
 
 		// Выбор ранее выбранного языка игры
-		string gameLanguage = PlayerPrefs.GetString("user_lang", string.Empty);
+		string gameLanguage = PlayerPrefs.GetString(SettingsScreen.KEY_USER_LANGUAGE, string.Empty);
 
 		// Если игровой язык не найден, то поставим язык устройства
 		if (!gameLanguage.Equals(string.Empty)) {
